@@ -1,14 +1,14 @@
 namespace BelneLia.Pims.Reporting.CaseComparison
 {
     using System;
+    using System.Diagnostics;
     using System.Security.Principal;
     using System.Windows;
     using Belnelia.SupplyChain.DotNet.Util;
-    using BelneLia.Pims.Reporting.CaseComparison.Constants;
     using BelneLia.Pims.Reporting.CaseComparison.Datasource;
     using BelneLia.Pims.Reporting.CaseComparison.DataModel;
-    using BelneLia.Pims.Reporting.CaseComparison.DataModel.Constant;
-    using CaseComparison.supportClass;
+    using static BelneLia.Pims.Reporting.CaseComparison.DataModel.Constant;
+    using Microsoft.Win32;
 
     
 
@@ -36,6 +36,41 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             // stored texts and the enumeration have to stay in step.
             return Belnelia.SupplyChain.DotNet.Util.Utilities.StringToEnum<ModelType>(type);
         }       
+
+        /// <summary>
+        /// Parses the text of an enumeration value through the library.
+        /// </summary>
+        public static T StringToEnum<T>(string Value)
+        {
+            return Belnelia.SupplyChain.DotNet.Util.Utilities.StringToEnum<T>(Value);
+        }
+
+        /// <summary>
+        /// True when the MSOLEDBSQL OLE DB provider is registered on this computer.
+        /// </summary>
+        public static bool IsMsOleDbSqlInstalled()
+        {
+            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey("MSOLEDBSQL"))
+            {
+                return key != null;
+            }
+        }
+
+        /// <summary>
+        /// The 32-bit Program Files folder.
+        /// </summary>
+        public static string AspenX86InstallRoot()
+        {
+            return Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86);
+        }
+
+        /// <summary>
+        /// Opens the folder in the shell.
+        /// </summary>
+        public static void OpenFolder(string Folder)
+        {
+            Process.Start(Folder);
+        }
 
         
     }
