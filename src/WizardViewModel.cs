@@ -139,7 +139,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
 
         public string OutputFormatsLabel
         {
-            get { return Resources.OutputFormatsLabel + ":"; }
+            get { return Resources.OutputFormatsLabel; }
         }
 
         public string ReportsSectionsLabel
