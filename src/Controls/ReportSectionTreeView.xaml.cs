@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using BelneLia.Pims.Reporting.CaseComparison.DataModel;
@@ -13,18 +13,18 @@ namespace BelneLia.Pims.Reporting.CaseComparison.Controls
     {
 
         /// <summary>
-        /// Registered with no default value, so the list is null until a caller sets it, and the
-        /// tree then shows no sections. No change callback is registered, so replacing the list
-        /// relies only on the ItemsSource binding in the XAML.
+        /// Registered with no default value, so the collection is null until a caller sets it, and
+        /// the tree then shows no sections. No change callback is registered, so replacing the
+        /// collection relies only on the ItemsSource binding in the XAML.
         /// </summary>
         public static readonly DependencyProperty ReportSectionListProperty = DependencyProperty.Register(
-            "ReportSectionList", typeof(List<SelectableItem>), typeof(ReportSectionTreeView));
+            "ReportSectionList", typeof(ObservableCollection<ISelectableItem>), typeof(ReportSectionTreeView));
 
-        public List<SelectableItem> ReportSectionList
+        public ObservableCollection<ISelectableItem> ReportSectionList
         {
             // The cast matches the registered property type, so a value of any other type cannot
             // be stored here.
-            get => (List<SelectableItem>)GetValue(ReportSectionListProperty);
+            get => (ObservableCollection<ISelectableItem>)GetValue(ReportSectionListProperty);
             set => SetValue(ReportSectionListProperty, value);
         }
 
