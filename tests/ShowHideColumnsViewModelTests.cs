@@ -16,8 +16,11 @@ namespace BelneLia.Pims.Reporting.CaseComparison.Tests
             Assert.Equal(11, columns.Count);
             Assert.False(viewModel.AllRowsSelected);
 
+            int solutionIdChanges = 0;
+            columns[0].PropertyChanged += (sender, e) => solutionIdChanges += e.PropertyName == "IsVisible" ? 1 : 0;
             viewModel.AllRowsSelected = true;
             Assert.All(columns, x => Assert.True(x.IsVisible));
+            Assert.Equal(1, solutionIdChanges);
 
             columns.First(x => x.Name == "Case Name").IsVisible = false;
             viewModel.RowCheckedCommand.Execute(null);
