@@ -21,8 +21,7 @@ namespace PimsReporting
     public class ReportGenerator
     {
         private readonly Apps _app;
-        private string _reportConfig;
-        private bool _reportConfigIsText;
+        private string _reportConfigPathFile;
         private int _selectCommandTimeout;
         private bool _volumeBasis;
         private string _uomText;
@@ -44,12 +43,12 @@ namespace PimsReporting
         public string WorkingDirectory { get; set; }
 
         /// <summary>
-        /// Names the report config: a file path, or the XML itself when ConfigIsText is true.
+        /// Names the report config file that CreateCCReports reads. The wizard always passes false
+        /// as the second argument, and this stand-in does not read it.
         /// </summary>
-        public void SetReportConfigXml(string ReportConfig, bool ConfigIsText)
+        public void SetReportConfigXml(string ReportConfigPathFile, bool ConfigIsText)
         {
-            _reportConfig = ReportConfig;
-            _reportConfigIsText = ConfigIsText;
+            _reportConfigPathFile = ReportConfigPathFile;
         }
 
         public void SetSelectCommandTimeout(int Seconds)
@@ -79,7 +78,7 @@ namespace PimsReporting
         /// </summary>
         public void CreateCCReports(string ConnectionGroup)
         {
-            XDocument config = _reportConfigIsText ? XDocument.Parse(_reportConfig) : XDocument.Load(_reportConfig);
+            XDocument config = XDocument.Load(_reportConfigPathFile);
             int fileNumber = 0;
             foreach (XElement report in config.Descendants().Where(x => (string)x.Attribute("ReportOn") == "1"))
             {
