@@ -996,13 +996,13 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                     DatasourceRowsDataTable.Rows[0]["Selected"] = true;
                     SelectAllDatasourceRows();
 
-                    // select all the rows in model        
+                    // select all the rows in model, as a header click does
                     ModelRowsDataTableSetVisiblity();
-                    SelectAllRows(ModelRowsDataTable, AllModelRowsSelected);
+                    AllModelRowsSelected = true;
 
                     // select all rows in case
                     CaseRowsDataTableSetVisibility();
-                    SelectAllRows(CaseRowsDataTable, AllRowsSelected);
+                    AllRowsSelected = true;
                 }
                 p_pccessFullyInitialized = true;
             }
@@ -1027,7 +1027,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 Crypto crypto = new Crypto();
                 // Connections are stored comma-joined. A connection string that itself contains a
                 // comma would be split here into separate pieces.
-                ConnectionArray = strSavedConnectionStrings.ToString().Split(',');
+                ConnectionArray = strSavedConnectionStrings.ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string c in ConnectionArray)
                 {
                     AddDataSource(MainModel.ModelDir, MainModel.Name, crypto.DcryptString(c, ANAHTAR));
@@ -1414,9 +1414,9 @@ namespace BelneLia.Pims.Reporting.CaseComparison
 
         /// <summary>
         /// The first database creates the case, datasource and model tables. Later databases are
-        /// merged into the existing ones. The datasource header and model visibility are refreshed
-        /// at the end either way, so new models show or hide according to their datasource's check
-        /// mark.
+        /// merged into the existing ones. The datasource header and model and case visibility are
+        /// refreshed at the end either way, so new models and cases show or hide according to
+        /// their datasource's check mark.
         /// </summary>
         private void UpdateAllData(bool DatasourceDataExistOnly, DataTable CaseTable)
         {
@@ -1451,6 +1451,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             SelectAllDatasourceRows();
 
             ModelRowsDataTableSetVisiblity();
+            CaseRowsDataTableSetVisibility();
         }
 
         /// <summary>
