@@ -1282,7 +1282,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             if (System.Windows.Forms.DialogResult.OK == dialog.ShowDialog())
             {
                 OpenFileName = dialog.FileName;
-                AddDataSource(MainModel.ModelDir, MainModel.Name, String.Format($"Provider=Microsoft.Jet.OLEDB.4.0;Data Source={OpenFileName};"));
+                AddDataSource(MainModel.ModelDir, MainModel.Name, $"Provider=Microsoft.Jet.OLEDB.4.0;Data Source={OpenFileName};");
             }
         }
         public async void AddDataSourceSqlSvr()
@@ -1333,7 +1333,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             OleDbConnectionStringBuilder connBuilder = new OleDbConnectionStringBuilder(ConnectionString);
             if (connBuilder.ContainsKey("Initial Catalog"))
             {
-                Datasoure = string.Format($"{connBuilder["Initial Catalog"]}");
+                Datasoure = $"{connBuilder["Initial Catalog"]}";
                 ServerOrPath = connBuilder.DataSource;
             }
             else
@@ -2469,10 +2469,10 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         /// </summary>
         private async Task CreateCaseComparisonReport()
         {
-            WriteCaseComparisonConfigFile("PimsCaseComparisonReport.xml");
             ReportGenerator _pimsReporting = new ReportGenerator(PimsReporting.Apps.CCW);
             try
             {
+                WriteCaseComparisonConfigFile("PimsCaseComparisonReport.xml");
                 _pimsReporting.SetReportConfigXml(Path.Combine(MainModel.ModelDir, "PimsCaseComparisonReport.xml").ToString(), false);
                 _pimsReporting.SetSelectCommandTimeout(MainModel.SelectStmtTimeout);
                 _pimsReporting.SetBasis(MainModel.IsVolBasis);
@@ -2484,9 +2484,11 @@ namespace BelneLia.Pims.Reporting.CaseComparison
 
                 _pimsReporting.NotifyProgressEvent += NotifyProgress;
 
+                // The case table is read here on the UI thread; the worker only gets the string.
+                string connectionGroup = GetConnectionGroup();
                 await Task.Run(() =>
                 {
-                    _pimsReporting.CreateCCReports(GetConnectionGroup());
+                    _pimsReporting.CreateCCReports(connectionGroup);
                 });
                 if (OpenOutputCheckbox == true)
                 {
@@ -2591,12 +2593,11 @@ namespace BelneLia.Pims.Reporting.CaseComparison
 
         }
         /// <summary>
-        /// Selections are persisted when the object is finalized. Connection strings go in
+        /// Selections are persisted when the wizard window closes. Connection strings go in
         /// encrypted and comma-joined, together with the section list and JSON lists of the checked
-        /// datasources, models and cases. This runs on the finalizer thread and only once case data
-        /// exists. When it runs is up to the garbage collector.
+        /// datasources, models and cases. This runs only once case data exists.
         /// </summary>
-        ~WizardViewModel()
+        public void SaveSelections()
         {
             if (_settings == null || CaseRowsDataTable == null)
             {

@@ -17,6 +17,8 @@ namespace BelneLia.Pims.Reporting.CaseComparison.Views
             DataContext = new WizardViewModel(Title, ModelDir, ModelName, ConnectionString, mSimulationStatus);
             //Close this window when requested by the Implement view model
             ((WizardViewModel)DataContext).ClosingRequest += (sender, e) => Close();
+            // Selections are saved for the next start however the window is closed.
+            Closed += (sender, e) => ((WizardViewModel)DataContext).SaveSelections();
         }
 
         ~WizardView()
