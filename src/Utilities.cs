@@ -30,8 +30,8 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         public static ModelType ConvertIdToModelType(string ConnectionString, int SolutionId)
         {
             string type;
-            ScalarData scalarSpStandards = new ScalarData();
-            type = scalarSpStandards.GetModelType(ConnectionString,SolutionId);
+            ScalarData scalarData = new ScalarData();
+            type = scalarData.GetModelType(ConnectionString,SolutionId);
             // The model type text stored for the solution is mapped onto a ModelType value, so
             // stored texts and the enumeration have to stay in step.
             return Belnelia.SupplyChain.DotNet.Util.Utilities.StringToEnum<ModelType>(type);

@@ -78,7 +78,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         private const string SELECTED_DATASOURCES = "SelectedDatasources";
         private const string SELECTED_MODELS = "SelectedModels";
         private const string SELECTED_CASES = "SelectedCases";
-        private const string ANAHTAR = "ENCRYPTION_KEY_PLACEHOLDER";
+        private const string ENCRYPTION_KEY = "ENCRYPTION_KEY_PLACEHOLDER";
         private const string WhereSelected = "Selected = true";
         private const string WhereVisible = "Visible = true";
         private const string WhereSelectedAndVisible = "Selected = true AND Visible = true";
@@ -959,7 +959,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         /// </summary>
         private bool Initialize(string ModelDirectory, string ModelName, string ConnectionString)
         {
-            bool p_pccessFullyInitialized = false;
+            bool successfullyInitialized = false;
             TableData _database = new TableData();
             var _tuple = _database.GetSolutionIdModelTypeId(ConnectionString, ModelDirectory, ModelName);
             if (_tuple != null)
@@ -978,7 +978,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
 
                 InitializeAvailableCalculationMethod();
 
-                InitializeReportSectionsFor();
+                InitializeReportSections();
 
                 InitializeDataSourceData(DatasourceRowsDataTable, SELECTED_DATASOURCES);
 
@@ -1004,13 +1004,13 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                     CaseRowsDataTableSetVisibility();
                     AllRowsSelected = true;
                 }
-                p_pccessFullyInitialized = true;
+                successfullyInitialized = true;
             }
             else
             {
                 MessageBox.Show(string.Format(Resources.DataSourceNotFound, ModelName), WindowTitle, MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            return p_pccessFullyInitialized;
+            return successfullyInitialized;
         }
 
         /// <summary>
@@ -1030,12 +1030,12 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 ConnectionArray = strSavedConnectionStrings.ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string c in ConnectionArray)
                 {
-                    AddDataSource(MainModel.ModelDir, MainModel.Name, crypto.DcryptString(c, ANAHTAR));
+                    AddDataSource(MainModel.ModelDir, MainModel.Name, crypto.DcryptString(c, ENCRYPTION_KEY));
                 }
             }
         }
 
-        private void InitializeReportSectionsFor()
+        private void InitializeReportSections()
         {
             ObservableCollection<ISelectableItem> sections = new ObservableCollection<ISelectableItem>();
             foreach (string section in MainModel.ReportSections)
@@ -1088,10 +1088,10 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                     Crypto crypto = new Crypto();
                     foreach (ModelData c in ConnectionArray)
                     {
-                        string DataSource = crypto.DcryptString(c.DataSourceName, ANAHTAR);
-                        string ServerOrPath = crypto.DcryptString(c.ServerOrPath, ANAHTAR);
-                        string UserName = crypto.DcryptString(c.Username, ANAHTAR);
-                        string MachineName = crypto.DcryptString(c.Machinename, ANAHTAR);
+                        string DataSource = crypto.DcryptString(c.DataSourceName, ENCRYPTION_KEY);
+                        string ServerOrPath = crypto.DcryptString(c.ServerOrPath, ENCRYPTION_KEY);
+                        string UserName = crypto.DcryptString(c.Username, ENCRYPTION_KEY);
+                        string MachineName = crypto.DcryptString(c.Machinename, ENCRYPTION_KEY);
 
                         // ModelName and ModelDirectory are stored in clear text, while the other
                         // four fields are encrypted and must be decrypted before matching.
@@ -1122,10 +1122,10 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                     Crypto crypto = new Crypto();
                     foreach (CaseData c in ConnectionArray)
                     {
-                        string DataSource = crypto.DcryptString(c.DataSourceName, ANAHTAR);
-                        string ServerOrPath = crypto.DcryptString(c.ServerOrPath, ANAHTAR);
-                        string UserName = crypto.DcryptString(c.Username, ANAHTAR);
-                        string MachineName = crypto.DcryptString(c.Machinename, ANAHTAR);
+                        string DataSource = crypto.DcryptString(c.DataSourceName, ENCRYPTION_KEY);
+                        string ServerOrPath = crypto.DcryptString(c.ServerOrPath, ENCRYPTION_KEY);
+                        string UserName = crypto.DcryptString(c.Username, ENCRYPTION_KEY);
+                        string MachineName = crypto.DcryptString(c.Machinename, ENCRYPTION_KEY);
 
                         // CaseID and SolutionId are numeric columns, so they are written without
                         // quotes. SolutionId keeps runs of the same case from different solutions
@@ -1157,8 +1157,8 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                     Crypto crypto = new Crypto();
                     foreach (DatasourceData c in ConnectionArray)
                     {
-                        string DataSource = crypto.DcryptString(c.DataSourceName, ANAHTAR);
-                        string ServerOrPath = crypto.DcryptString(c.ServerOrPath, ANAHTAR);
+                        string DataSource = crypto.DcryptString(c.DataSourceName, ENCRYPTION_KEY);
+                        string ServerOrPath = crypto.DcryptString(c.ServerOrPath, ENCRYPTION_KEY);
 
                         // A datasource row is identified by DataSource and ServerOrPath only, the
                         // same pair used as the table's primary key.
@@ -1212,45 +1212,45 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                         {
                             case SELECTED_CASES:
                                 {
-                                    CaseData iteem = new CaseData();
-                                    iteem.ModelName = r["ModelName"].ToString();
-                                    iteem.ModelDirectory = r["ModelDirectory"].ToString();
-                                    iteem.Username = crypto.EcryptString(r["UserName"].ToString(), ANAHTAR);
-                                    iteem.Machinename = crypto.EcryptString(r["MachineName"].ToString(), ANAHTAR);
-                                    iteem.DataSourceName = crypto.EcryptString(r["DataSource"].ToString(), ANAHTAR);
-                                    iteem.ServerOrPath = crypto.EcryptString(r["ServerOrPath"].ToString(), ANAHTAR);
+                                    CaseData item = new CaseData();
+                                    item.ModelName = r["ModelName"].ToString();
+                                    item.ModelDirectory = r["ModelDirectory"].ToString();
+                                    item.Username = crypto.EcryptString(r["UserName"].ToString(), ENCRYPTION_KEY);
+                                    item.Machinename = crypto.EcryptString(r["MachineName"].ToString(), ENCRYPTION_KEY);
+                                    item.DataSourceName = crypto.EcryptString(r["DataSource"].ToString(), ENCRYPTION_KEY);
+                                    item.ServerOrPath = crypto.EcryptString(r["ServerOrPath"].ToString(), ENCRYPTION_KEY);
                                     int caseNumber = -1;
                                     if (int.TryParse(r["CaseID"].ToString(), out caseNumber))
                                     {
-                                        iteem.CaseId = caseNumber;
+                                        item.CaseId = caseNumber;
                                     }
                                     int solutionId = -1;
                                     if (int.TryParse(r["SolutionId"].ToString(), out solutionId))
                                     {
-                                        iteem.SolutionId = solutionId;
+                                        item.SolutionId = solutionId;
                                     }
-                                    SelectedRows.Add(iteem);
+                                    SelectedRows.Add(item);
                                     break;
                                 }
                             case SELECTED_MODELS:
                                 {
-                                    ModelData iteem = new ModelData();
-                                    iteem.ModelName = r["ModelName"].ToString();
-                                    iteem.ModelDirectory = r["ModelDirectory"].ToString();
-                                    iteem.Username = crypto.EcryptString(r["UserName"].ToString(), ANAHTAR);
-                                    iteem.Machinename = crypto.EcryptString(r["MachineName"].ToString(), ANAHTAR);
-                                    iteem.DataSourceName = crypto.EcryptString(r["DataSource"].ToString(), ANAHTAR);
-                                    iteem.ServerOrPath = crypto.EcryptString(r["ServerOrPath"].ToString(), ANAHTAR);
-                                    SelectedRows.Add(iteem);
+                                    ModelData item = new ModelData();
+                                    item.ModelName = r["ModelName"].ToString();
+                                    item.ModelDirectory = r["ModelDirectory"].ToString();
+                                    item.Username = crypto.EcryptString(r["UserName"].ToString(), ENCRYPTION_KEY);
+                                    item.Machinename = crypto.EcryptString(r["MachineName"].ToString(), ENCRYPTION_KEY);
+                                    item.DataSourceName = crypto.EcryptString(r["DataSource"].ToString(), ENCRYPTION_KEY);
+                                    item.ServerOrPath = crypto.EcryptString(r["ServerOrPath"].ToString(), ENCRYPTION_KEY);
+                                    SelectedRows.Add(item);
                                     break;
                                 }
                             case SELECTED_DATASOURCES:
                                 {
-                                    DatasourceData iteem = new DatasourceData();
+                                    DatasourceData item = new DatasourceData();
 
-                                    iteem.DataSourceName = crypto.EcryptString(r["DataSource"].ToString(), ANAHTAR);
-                                    iteem.ServerOrPath = crypto.EcryptString(r["ServerOrPath"].ToString(), ANAHTAR);
-                                    SelectedRows.Add(iteem);
+                                    item.DataSourceName = crypto.EcryptString(r["DataSource"].ToString(), ENCRYPTION_KEY);
+                                    item.ServerOrPath = crypto.EcryptString(r["ServerOrPath"].ToString(), ENCRYPTION_KEY);
+                                    SelectedRows.Add(item);
                                     break;
                                 }
                             default:
@@ -1511,7 +1511,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 var distinctModelTable = ModelView.ToTable(true, matchColumnNames);
                 if (distinctModelTable.Rows.Count >= 2)
                 {
-                    distinctModelTable = UniqueModelRowsVisibilty(distinctModelTable);
+                    distinctModelTable = UniqueModelRows(distinctModelTable);
                 }
                 ModelRowsDataTable.Merge(distinctModelTable);
             }
@@ -1524,7 +1524,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             var distinctModelTable = ModelView.ToTable(true, matchColumnNames);
             if (distinctModelTable.Rows.Count >= 2)
             {
-                distinctModelTable = UniqueModelRowsVisibilty(distinctModelTable);
+                distinctModelTable = UniqueModelRows(distinctModelTable);
             }
             ModelRowsDataTable.Merge(distinctModelTable);
         }
@@ -1534,7 +1534,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         /// for a key is kept and later duplicates are dropped. The returned table is a fresh clone,
         /// so the caller must merge it rather than keep the original.
         /// </summary>
-        private DataTable UniqueModelRowsVisibilty(DataTable Table)
+        private DataTable UniqueModelRows(DataTable Table)
         {
             Table.DefaultView.Sort = "ModelDirectory desc";
             DataTable OnlyUniqueModelDirectories = Table.Clone();
@@ -1686,7 +1686,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 // The key format
                 // (ServerOrPath\DataSource\ModelDirectory\ModelName\UserName\MachineName) must
                 // stay identical to the one built for each case row below and in
-                // UniqueModelRowsVisibilty. Otherwise no case would match its model.
+                // UniqueModelRows. Otherwise no case would match its model.
                 SelectedModelStringNames.Add($"{r["ServerOrPath"]}\\{r["DataSource"]}\\{r["ModelDirectory"]}\\{r["ModelName"]}\\{r["UserName"]}\\{r["MachineName"]}");
             }
 
@@ -2271,35 +2271,35 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 ReportFileExtenstion = ExcelExtension.ToString();
             }
 
-            string clss = "";
+            string reportClass = "";
             switch (ReportFormat)
             {
                 case ReportFormatType.ExcelSpreadSheets:
                     {
-                        clss = "PimsReporting.CaseComparison.CCSimpleExcelReport";
+                        reportClass = "PimsReporting.CaseComparison.CCSimpleExcelReport";
                         break;
                     }
                 case ReportFormatType.HtmlReports:
                     {
-                        clss = "PimsReporting.CaseComparison.CCSimpleHtmlReport";
+                        reportClass = "PimsReporting.CaseComparison.CCSimpleHtmlReport";
                         break;
                     }
                 case ReportFormatType.TextReports:
                     {
-                        clss = "PimsReporting.CaseComparison.CCSimpleTextReport";
+                        reportClass = "PimsReporting.CaseComparison.CCSimpleTextReport";
                         break;
                     }
             }
-            XElement ExcelReportSection =
+            XElement ReportFormatElement =
                 new XElement(ReportFormat.ToString());
 
-            XElement ReportSectionElement = new XElement(clss,
+            XElement ReportSectionElement = new XElement(reportClass,
                 new XAttribute("ReportOn", 1),
                 new XAttribute("Filename", CaseComparisonOutputFilename),
                 new XAttribute("Type", ReportType),
                 new XAttribute("FILEEXT", ReportFileExtenstion));
 
-            ExcelReportSection.Add(ReportSectionElement);
+            ReportFormatElement.Add(ReportSectionElement);
             ReportSectionElement.Add(
                 new XElement("SOLUTION_STATUS",
                     new XAttribute("ReportSectionOn", 1)));
@@ -2358,7 +2358,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 }
             }            
 
-            return ExcelReportSection;
+            return ReportFormatElement;
         }
 
         /// <summary>
@@ -2421,25 +2421,25 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         /// </summary>
         private String GetConnectionGroup()
         {
-            Dictionary<string, List<string>> shit = new Dictionary<string, List<string>>();
+            Dictionary<string, List<string>> connectionGroups = new Dictionary<string, List<string>>();
 
             foreach (DataRow row in CaseRowsDataTable.Select(WhereSelectedAndVisible))
             {
                 String TempConnectionString = row["ConnectionString"].ToString();
-                if (!shit.ContainsKey(TempConnectionString))
+                if (!connectionGroups.ContainsKey(TempConnectionString))
                 {
                     // Convert.ToInt32 throws if CaseID or SolutionId is DBNull or non-numeric, so
                     // every selected case row must carry both values.
-                    string caseAndSolutionThing = string.Format($"{Convert.ToInt32(row["CaseID"])}:{Convert.ToInt32(row["SolutionId"])};");
+                    string caseAndSolution = string.Format($"{Convert.ToInt32(row["CaseID"])}:{Convert.ToInt32(row["SolutionId"])};");
 
                     List<string> l = new List<string>();
-                    l.Add(caseAndSolutionThing);
-                    shit.Add(TempConnectionString, l);
+                    l.Add(caseAndSolution);
+                    connectionGroups.Add(TempConnectionString, l);
                 }
                 else
                 {
-                    string caseAndSolutionThing = string.Format($"{Convert.ToInt32(row["CaseID"])}:{Convert.ToInt32(row["SolutionId"])};");
-                    shit[TempConnectionString].Add(caseAndSolutionThing);
+                    string caseAndSolution = string.Format($"{Convert.ToInt32(row["CaseID"])}:{Convert.ToInt32(row["SolutionId"])};");
+                    connectionGroups[TempConnectionString].Add(caseAndSolution);
                 }
             }
 
@@ -2447,7 +2447,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             StringBuilder sb = new StringBuilder();
             // Dictionary enumeration order is not guaranteed to match insertion order. The order
             // of groups in the string must not be relied on.
-            foreach (var x in shit)
+            foreach (var x in connectionGroups)
             {
                 sb.Append($"{x.Key}{'^'}");
                 foreach (var z in x.Value)
@@ -2609,7 +2609,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             // One entry per distinct connection string among all case rows, selected or not.
             // InitializeConnections reloads all of them on the next start.
             _settings[SELECTED_CONNECTIONS] =
-                string.Join(",", CaseRowsDataTable.DefaultView.ToTable(true, "ConnectionString").AsEnumerable().Select(x => _crypto.EcryptString(x["ConnectionString"].ToString(), ANAHTAR)).ToArray());
+                string.Join(",", CaseRowsDataTable.DefaultView.ToTable(true, "ConnectionString").AsEnumerable().Select(x => _crypto.EcryptString(x["ConnectionString"].ToString(), ENCRYPTION_KEY)).ToArray());
 
             _settings[REPORT_SECTIONS_SELECTED_LIST] = CurrentReportSectionSelected();
 

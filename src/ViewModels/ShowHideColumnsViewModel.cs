@@ -176,9 +176,9 @@ namespace BelneLia.Pims.Reporting.CaseComparison.ViewModels
             if (_allRowsSelectedActivated)
             {
                 // A header click copies its value to every column's IsVisible.
-                foreach (IColumnManager drw in ColumnList)
+                foreach (IColumnManager lColumn in ColumnList)
                 {
-                    drw.IsVisible = _allRowsSelected;
+                    lColumn.IsVisible = _allRowsSelected;
                 }
             }
 
@@ -207,12 +207,12 @@ namespace BelneLia.Pims.Reporting.CaseComparison.ViewModels
         /// </summary>
         private int SelectedCount(ColumnListManager List)
         {
-            int lrc = 0;
-            foreach (var drw in List)
+            int lVisibleCount = 0;
+            foreach (var lColumn in List)
             {
-                if (drw.IsVisible) lrc++;
+                if (lColumn.IsVisible) lVisibleCount++;
             }
-            return lrc;
+            return lVisibleCount;
         }
 
         #endregion

@@ -11,11 +11,10 @@ namespace BelneLia.Pims.Reporting.CaseComparison.Views
         public WizardFiveStepView(string Title, string ModelDir, string ModelName, string ConnectionString)
         {
             InitializeComponent();
-            var count = TabControlWizard.Items.Count;
             // The five step titles are passed to WizardViewModel in the same order as the tabs,
             // Tab1 through Tab5.
-            var mSimulationStatus = new string[5] { Properties.Resources.AddDataSources, Properties.Resources.SelectModels, Properties.Resources.SelectCases, Properties.Resources.DefineReportCriteria, Properties.Resources.ReviewSummary };
-            DataContext = new WizardViewModel(Title, ModelDir, ModelName, ConnectionString, mSimulationStatus);
+            var workflowStepNames = new string[5] { Properties.Resources.AddDataSources, Properties.Resources.SelectModels, Properties.Resources.SelectCases, Properties.Resources.DefineReportCriteria, Properties.Resources.ReviewSummary };
+            DataContext = new WizardViewModel(Title, ModelDir, ModelName, ConnectionString, workflowStepNames);
             //Close this window when requested by the Implement view model
             ((WizardViewModel)DataContext).ClosingRequest += (sender, e) => Close();
             // Selections are saved for the next start however the window is closed.

@@ -11,10 +11,9 @@ namespace BelneLia.Pims.Reporting.CaseComparison.Views
         public WizardView(string Title, string ModelDir, string ModelName, string ConnectionString)
         {
             InitializeComponent();
-            var count = TabControlWizard.Items.Count;
             // The two step titles follow the tab order: Select Cases, then Define Report Criteria.
-            var mSimulationStatus = new string[2] { Properties.Resources.SelectCases, Properties.Resources.DefineReportCriteria };
-            DataContext = new WizardViewModel(Title, ModelDir, ModelName, ConnectionString, mSimulationStatus);
+            var workflowStepNames = new string[2] { Properties.Resources.SelectCases, Properties.Resources.DefineReportCriteria };
+            DataContext = new WizardViewModel(Title, ModelDir, ModelName, ConnectionString, workflowStepNames);
             //Close this window when requested by the Implement view model
             ((WizardViewModel)DataContext).ClosingRequest += (sender, e) => Close();
             // Selections are saved for the next start however the window is closed.
