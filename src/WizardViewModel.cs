@@ -289,8 +289,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         {
             get
             {
-                string sections = ReportSectionsSelectedText();
-                return sections;
+                return ReportSectionsSelectedText();
             }
         }
 
@@ -426,8 +425,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         {
             get
             {
-                string filename = _settings[CASE_COMPARISON_OUTPUT_FILENAME]?.ToString();
-                return filename;
+                return _settings[CASE_COMPARISON_OUTPUT_FILENAME]?.ToString();
             }
             set
             {
@@ -660,8 +658,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         {
             get
             {
-                bool p = Convert.ToBoolean(_settings[OUTPUT_TO_HTML]);
-                return p;
+                return Convert.ToBoolean(_settings[OUTPUT_TO_HTML]);
             }
             set
             {
@@ -853,7 +850,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             // The previous section selected are retrieved from the setting
             if (SavedReportSections != null)
             {
-                string[] savedReportSectionSelectedArray = SavedReportSections.ToString().Split(',');
+                string[] savedReportSectionSelectedArray = SavedReportSections.Split(',');
                 ISelectableItem sectionSelected = null;
                 foreach (string s in savedReportSectionSelectedArray)
                 {
@@ -1027,7 +1024,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 Crypto crypto = new Crypto();
                 // Connections are stored comma-joined. A connection string that itself contains a
                 // comma would be split here into separate pieces.
-                ConnectionArray = strSavedConnectionStrings.ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                ConnectionArray = strSavedConnectionStrings.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string c in ConnectionArray)
                 {
                     AddDataSource(MainModel.ModelDir, MainModel.Name, crypto.DcryptString(c, ENCRYPTION_KEY));
@@ -1607,10 +1604,10 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                     VisibleRowsTable.ImportRow(r);
                 }
 
-                foreach (var r in CaseRowsDataTable.Rows)
+                foreach (DataRow r in CaseRowsDataTable.Rows)
                 {
 
-                    ((DataRow)r)["Visible"] = false;
+                    r["Visible"] = false;
                 }
 
                 var Database = VisibleRowsTable.DefaultView.ToTable(true, new String[] { "ServerOrPath", "DataSource" });
@@ -1654,7 +1651,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                         // always returns at least one row.
                         DataRow[] UniqueNonDateTimeDataRows = SingleDatasourceCaseTable.Select(UniqueNonDateTimeFilter, "DateTime DESC");
 
-                        DataRow bestRow = (DataRow)UniqueNonDateTimeDataRows.FirstOrDefault();
+                        DataRow bestRow = UniqueNonDateTimeDataRows.FirstOrDefault();
 
                         // The chosen row is located again in the live table, because the snapshot
                         // rows are copies. Setting Visible on them would not reach the grid.
@@ -1863,12 +1860,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 {
                     // AllVisibleRowsAreSelected returns true when nothing is visible (0 == 0), so
                     // an empty filtered view shows a checked header.
-                    var NoneOrSomeRowsSelected = AllVisibleRowsAreSelected(Table);
-                    bool _allRowsSelected = false;
-                    if (NoneOrSomeRowsSelected == true)
-                    {
-                        _allRowsSelected = true;
-                    }
+                    bool allVisibleRowsSelected = AllVisibleRowsAreSelected(Table);
 
                     _setCheckMarkHeaderOnlyDontUpdate = true;
                     // The header property is chosen by table name. The tables must keep the names
@@ -1876,15 +1868,15 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                     // updates.
                     if (CASES == Table.TableName)
                     {
-                        AllRowsSelected = _allRowsSelected;
+                        AllRowsSelected = allVisibleRowsSelected;
                     }
                     else if (DATASOURCES == Table.TableName)
                     {
-                        AllDataSourceRowsSelected = _allRowsSelected;
+                        AllDataSourceRowsSelected = allVisibleRowsSelected;
                     }
                     else if (MODELS == Table.TableName)
                     {
-                        AllModelRowsSelected = _allRowsSelected;
+                        AllModelRowsSelected = allVisibleRowsSelected;
                     }
                 }
 
@@ -2031,7 +2023,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             {
                 int TotalNodes = ReportSections.Count;
                 int TotalCheckedNode = ReportSections.Count(x => x.IsSelected == true);
-                AllReportSectionsSelected = (TotalNodes == TotalCheckedNode) ? true : false;
+                AllReportSectionsSelected = TotalNodes == TotalCheckedNode;
             }
         }
 
@@ -2074,7 +2066,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 int TotalNodes = Node.Parent.Children.Count;
                 int TotalCheckedNode = Node.Parent.Children.Count(x => x.IsSelected == true);
 
-                Node.Parent.IsSelected = (TotalNodes == TotalCheckedNode) ? true : false;
+                Node.Parent.IsSelected = TotalNodes == TotalCheckedNode;
             }
             SelectableItem.UpdatingParent--;
 
@@ -2138,7 +2130,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
         {
             Mouse.OverrideCursor = Cursors.Wait;
             PreviousWorkFlowEnabled = FinishedWorkFlowEnabled = NextWorkFlowEnabled = false;
-            await (CreateCaseComparisonReport());
+            await CreateCaseComparisonReport();
             PreviousWorkFlowEnabled = FinishedWorkFlowEnabled = NextWorkFlowEnabled = true;
             Mouse.OverrideCursor = null;
         }
@@ -2183,11 +2175,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
 
                 int TotalSectionsSelected = TopLevelSelected + NestedLevelSelected;
 
-                int checked1 = OutputCheckboxHtml ? 1 : 0;
-                int checked2 = OutputCheckboxXls ? 1 : 0;
-                int checked3 = OutputCheckboxText ? 1 : 0;
-
-                bool atLeastOneOutputFormatIsSelected = (checked1 | checked2 | checked3) != 0 ? true : false;
+                bool atLeastOneOutputFormatIsSelected = OutputCheckboxHtml || OutputCheckboxXls || OutputCheckboxText;
                 if (atLeastOneOutputFormatIsSelected)
                     OpenOutputFileCheckboxEnabled = true;
                 else
@@ -2372,8 +2360,8 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             bool ConfigFileCreated = true;
             String PlantType = "Local";
 
-            if (ModelType.MultiPlant.ToString() == MainModel.ModelType.ToString() ||
-                ModelType.MultiPeriodPlant.ToString() == MainModel.ModelType.ToString())
+            if (ModelType.MultiPlant == MainModel.ModelType ||
+                ModelType.MultiPeriodPlant == MainModel.ModelType)
             {
                 PlantType = "Global";
             }
@@ -2394,17 +2382,17 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             if (OutputCheckboxHtml)
             {
                 ReportConfigurationElement.Add(
-                    (GetReportSection(ReportFormatType.HtmlReports)));
+                    GetReportSection(ReportFormatType.HtmlReports));
             }
             if (OutputCheckboxXls)
             {
                 ReportConfigurationElement.Add(
-                    (GetReportSection(ReportFormatType.ExcelSpreadSheets)));
+                    GetReportSection(ReportFormatType.ExcelSpreadSheets));
             }
             if (OutputCheckboxText)
             {
                 ReportConfigurationElement.Add(
-                    (GetReportSection(ReportFormatType.TextReports)));
+                    GetReportSection(ReportFormatType.TextReports));
             }
 
             document.Save(Path.Combine(MainModel.ModelDir, ConfigFilename));
@@ -2430,7 +2418,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 {
                     // Convert.ToInt32 throws if CaseID or SolutionId is DBNull or non-numeric, so
                     // every selected case row must carry both values.
-                    string caseAndSolution = string.Format($"{Convert.ToInt32(row["CaseID"])}:{Convert.ToInt32(row["SolutionId"])};");
+                    string caseAndSolution = $"{Convert.ToInt32(row["CaseID"])}:{Convert.ToInt32(row["SolutionId"])};";
 
                     List<string> l = new List<string>();
                     l.Add(caseAndSolution);
@@ -2438,7 +2426,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                 }
                 else
                 {
-                    string caseAndSolution = string.Format($"{Convert.ToInt32(row["CaseID"])}:{Convert.ToInt32(row["SolutionId"])};");
+                    string caseAndSolution = $"{Convert.ToInt32(row["CaseID"])}:{Convert.ToInt32(row["SolutionId"])};";
                     connectionGroups[TempConnectionString].Add(caseAndSolution);
                 }
             }
@@ -2473,7 +2461,7 @@ namespace BelneLia.Pims.Reporting.CaseComparison
             try
             {
                 WriteCaseComparisonConfigFile("PimsCaseComparisonReport.xml");
-                _pimsReporting.SetReportConfigXml(Path.Combine(MainModel.ModelDir, "PimsCaseComparisonReport.xml").ToString(), false);
+                _pimsReporting.SetReportConfigXml(Path.Combine(MainModel.ModelDir, "PimsCaseComparisonReport.xml"), false);
                 _pimsReporting.SetSelectCommandTimeout(MainModel.SelectStmtTimeout);
                 _pimsReporting.SetBasis(MainModel.IsVolBasis);
                 _pimsReporting.SetUomText(MainModel.UomText);
@@ -2495,19 +2483,19 @@ namespace BelneLia.Pims.Reporting.CaseComparison
                     string fullPathFile = "";
                     // Outputs are always looked for in the model folder, the folder the
                     // generator's working directory is set to.
-                    fullPathFile = Path.Combine(MainModel.ModelDir, CaseComparisonOutputFilename) + string.Format($".{FileExtension.htm}");
+                    fullPathFile = Path.Combine(MainModel.ModelDir, CaseComparisonOutputFilename) + $".{FileExtension.htm}";
                     if (OutputCheckboxHtml && File.Exists(fullPathFile))
                         Process.Start(fullPathFile);
 
-                    fullPathFile = Path.Combine(MainModel.ModelDir, CaseComparisonOutputFilename) + string.Format($".{FileExtension.txt}");
+                    fullPathFile = Path.Combine(MainModel.ModelDir, CaseComparisonOutputFilename) + $".{FileExtension.txt}";
                     if (OutputCheckboxText && File.Exists(fullPathFile))
                         Process.Start(fullPathFile);
 
-                    fullPathFile = Path.Combine(MainModel.ModelDir, CaseComparisonOutputFilename) + string.Format($".{FileExtension.xls}");
+                    fullPathFile = Path.Combine(MainModel.ModelDir, CaseComparisonOutputFilename) + $".{FileExtension.xls}";
                     if (OutputCheckboxXls && File.Exists(fullPathFile))
                         Process.Start(fullPathFile);
 
-                    fullPathFile = Path.Combine(MainModel.ModelDir, CaseComparisonOutputFilename) + string.Format($".{FileExtension.xlsx}");
+                    fullPathFile = Path.Combine(MainModel.ModelDir, CaseComparisonOutputFilename) + $".{FileExtension.xlsx}";
                     if (OutputCheckboxXls && File.Exists(fullPathFile))
                         Process.Start(fullPathFile);
                 }
